@@ -35,6 +35,7 @@ void OnTriggerStay(Collider other)
 
 		control.car_body=cameras.car_body;
 		control.car_salon=cameras.car_salon;
+		ugon.SetActive(true);
 		i++;
 		}
 
