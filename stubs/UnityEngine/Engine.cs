@@ -74,6 +74,7 @@ namespace UnityEngine {
 		public Vector3 localPosition, localScale = new Vector3(1, 1, 1);
 		public Quaternion localRotation = Quaternion.Euler(0, 0, 0);
 
+		// Unlike Unity's, setting parent keeps the local values.
 		public Transform parent { get => p; set { p?.children.Remove(this); p = value; value?.children.Add(this); } }
 		public Vector3 position {
 			get => p == null ? localPosition : p.position + p.rotation * localPosition;
