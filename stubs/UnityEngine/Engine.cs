@@ -25,9 +25,8 @@ namespace UnityEngine {
 
 		static GameObject Clone(GameObject o, Transform parent, Dictionary<Object, Object> map) {
 			var c = new GameObject(o.name) { active = o.active, layer = o.layer };
-			map[o] = c;
-			map[o.transform] = c.transform;
 			Transform from = o.transform, to = c.transform;
+			(map[o], map[from]) = (c, to);
 			(to.localPosition, to.localRotation, to.localScale) = (from.localPosition, from.localRotation, from.localScale);
 			to.parent = parent;
 			foreach (var k in o.components)
