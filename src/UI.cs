@@ -32,13 +32,16 @@ public class UI : MonoBehaviour
 	Ray guiRay = GUICam.ScreenPointToRay(new Vector3(touch.position.x,touch.position.y,-100));
 	Physics.Raycast(guiRay, out hit);
 	
-	// Click goes to 1 on the first frame a touch hits any collider, and stays there until the
-	// touch ends.
-	if(hit.collider!=null && Click==0)
+	// While a touch hits a collider, its name and hit point are stored; Click goes to 1 on the
+	// first such frame and stays there until the touch ends.
+	if(hit.collider!=null)
 	{
-	Click=1;
-
-	
+	x=hit.point.x;
+	y=hit.point.y;
+	x1=hit.collider.transform.position.x;
+	y1=hit.collider.transform.position.y;
+	button=hit.collider.name;
+	if(Click==0){Click=1;}
 	}
 
 	}

@@ -61,7 +61,7 @@ public class Jobs
 		UI.TouchPad = true;
 		Input.touches = new[] { new Touch { position = new Vector2(8, 4) } };
 		UI.ButtonPick(C.GUICam, 0);
-		Assert.Equal(1, UI.Click);
+		Assert.Equal((1, "view"), (UI.Click, UI.button));
 		Input.touches[0].phase = TouchPhase.Ended;
 		UI.ButtonPick(C.GUICam, 0);
 		Assert.Equal((1, 0), (UI.butt, UI.Click));
