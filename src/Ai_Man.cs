@@ -68,7 +68,7 @@ if(!move){
 		if(distOfTarget>targetDistance+1.0f){
 		// Random.Range over ints excludes 10, so each stay frame has a one in ten chance of
 		// choosing this point.
-		if((int) Random.Range(0, 10)==5){
+		if(Random.Range(0, 10)==5){
 	// The target keeps the pedestrian's own height, so LookAt turns it only around the vertical
 	// axis.
 	target=new Vector3(other.transform.position.x,transform.position.y,other.transform.position.z);

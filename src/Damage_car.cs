@@ -29,7 +29,7 @@ public class Damage_car : MonoBehaviour
 	if(!control.Quit){
 	if(!control.end_menu.activeSelf){
 	GameObject boom=(GameObject)Instantiate(Resources.Load("Explosion",typeof(GameObject)));	
-	boom.transform.position = new Vector3(gameObject.transform.position.x,gameObject.transform.position.y,gameObject.transform.position.z);		
+	boom.transform.position = transform.position;		
 	control.Pause=true;
 	Time.timeScale = 0f;
 	control.end_menu.SetActive(true);
@@ -49,7 +49,7 @@ public class Damage_car : MonoBehaviour
 	// Water ends the game at once, without waiting for health to drop below zero.
 	health=0;
 	GameObject boom=(GameObject)Instantiate(Resources.Load("Explosion",typeof(GameObject)));	
-	boom.transform.position = new Vector3(gameObject.transform.position.x,gameObject.transform.position.y,gameObject.transform.position.z);
+	boom.transform.position = transform.position;
 	control.Pause=true;
 	Time.timeScale = 0f;
 	control.end_menu.SetActive(true);

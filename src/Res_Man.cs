@@ -18,7 +18,7 @@ public class Res_Man : MonoBehaviour
 	{
 	ai=(GameObject)Instantiate(Resources.Load("Woman",typeof(GameObject)));
 	}
-	ai.transform.position = new Vector3(other.transform.position.x,other.transform.position.y,other.transform.position.z);
+	ai.transform.position = other.transform.position;
 	Ai_Man ai_Man=ai.GetComponent<Ai_Man>();
 	ai_Man.res_Man=this;
 	ai_Man.i=i;
