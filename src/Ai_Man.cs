@@ -30,8 +30,7 @@ public class Ai_Man : MonoBehaviour
 	if(move){
 			// A walking pedestrian slows to 0.01 within 3 units of its target and stops within
 			// targetDistance.
-			Vector3 targetDist=target-transform.position;
-			float distOfTarget=targetDist.magnitude;
+			float distOfTarget=(target-transform.position).magnitude;
 			if(distOfTarget<3.0f){speedMove= 0.01f;}else{speedMove= Random.Range(0.02f, 0.05f);}
 		if(distOfTarget<targetDistance){
 			move=false;
@@ -50,9 +49,7 @@ public class Ai_Man : MonoBehaviour
 
 		// Past lifeDistance from res_Man the pedestrian clears its slot in res_Man.man and
 		// destroys itself.
-		Vector3 targetDist1=res_Man.transform.position-transform.position;
-		float distOfTarget1=targetDist1.magnitude;
-		if(distOfTarget1>lifeDistance){res_Man.man[i]=0;Destroy(this.gameObject);}
+		if((res_Man.transform.position-transform.position).magnitude>lifeDistance){res_Man.man[i]=0;Destroy(this.gameObject);}
 
 	}
 
@@ -61,11 +58,9 @@ void OnTriggerStay(Collider other)
 if(!move){
 		if(other.name=="point_man"){
 
-		Vector3 targetDist=other.transform.position-transform.position;
-		float distOfTarget=targetDist.magnitude;
 		// Only a point_man farther than targetDistance+1 can be chosen, so the new target is never
 		// one the pedestrian would stop at at once.
-		if(distOfTarget>targetDistance+1.0f){
+		if((other.transform.position-transform.position).magnitude>targetDistance+1.0f){
 		// Random.Range over ints excludes 10, so each stay frame has a one in ten chance of
 		// choosing this point.
 		if(Random.Range(0, 10)==5){

@@ -12,9 +12,7 @@ public class City_district : MonoBehaviour
 		for (int i = 0; i < district.Length; i++)
 		{
 
-		Vector3 targetDist= district[i].transform.position - transform.position;	
-		float distOfTarget=targetDist.magnitude;
-		if (distOfTarget<100.0f)
+		if ((district[i].transform.position - transform.position).magnitude<100.0f)
 		{if(!district[i].activeSelf){district[i].SetActive(true);}
 }else
 		{if(district[i].activeSelf){district[i].SetActive(false);};}

@@ -11,9 +11,7 @@ public class Hide_car : MonoBehaviour
 		for (int i = 0; i < car.Length; i++)
 		{
 
-		Vector3 targetDist= car[i].transform.position - transform.position;	
-		float distOfTarget=targetDist.magnitude;
-		if (distOfTarget<100.0f)
+		if ((car[i].transform.position - transform.position).magnitude<100.0f)
 		{if(!car[i].activeSelf){car[i].SetActive(true);}
 		}else
 		{if(car[i].activeSelf){car[i].SetActive(false);};}
