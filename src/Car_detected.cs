@@ -3,21 +3,21 @@ using UnityEngine;
 public class Car_detected : MonoBehaviour
 {
 	public GameObject ugon;
-	private int i;
+	private int contacts;
 	public Control control;
 
     void Start ()
     {
-	i=0;
+	contacts=0;
     }
 
     void FixedUpdate ()
     {
-	// i counts Car_player contacts; it is reset every physics step, so the prompt hides one step
-	// after contact ends.
-	if(i==0){ugon.SetActive(false);}
+	// contacts counts Car_player contacts; it is reset every physics step, so the prompt hides one
+	// step after contact ends.
+	if(contacts==0){ugon.SetActive(false);}
 
-	i=0;
+	contacts=0;
     }
 void OnTriggerStay(Collider other)
 	{
@@ -36,10 +36,10 @@ void OnTriggerStay(Collider other)
 		control.car_body=cameras.car_body;
 		control.car_salon=cameras.car_salon;
 		ugon.SetActive(true);
-		i++;
+		contacts++;
 		}
 
-		if(i==0){
+		if(contacts==0){
 		control.name_car="";
 		}
 	}

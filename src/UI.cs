@@ -16,13 +16,13 @@ public class UI : MonoBehaviour
 	 TouchPad=false;
 	}
 	/// <summary>
-	/// With TouchPad set, only touches are read and u0 other than 0 does nothing; otherwise the
+	/// With TouchPad set, only touches are read and mode other than 0 does nothing; otherwise the
 	/// mouse is used.
 	/// </summary>
-	public static void ButtonPick(Camera GUICam, int u0)
+	public static void ButtonPick(Camera GUICam, int mode)
 	{
 	if(TouchPad){
-	if(u0==0){
+	if(mode==0){
 	foreach (Touch touch in Input.touches)
 	{
 
@@ -72,7 +72,7 @@ else
 	else{
 	}
 	}else{
-	if (u0 == 0)
+	if (mode == 0)
 	{
 	if (Input.GetMouseButton(0))
 	{
@@ -111,7 +111,7 @@ else
 	}
 	else
 	{
-	// With u0 other than 0, only the hit point is stored, and with no hit it keeps the default
+	// With mode other than 0, only the hit point is stored, and with no hit it keeps the default
 	// zero point.
 	RaycastHit hit;
 	Ray guiRay = GUICam.ScreenPointToRay(new Vector3( Input.mousePosition.x, Input.mousePosition.y, -100));
