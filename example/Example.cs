@@ -90,7 +90,7 @@ public static class Example
 		car = Make("Car_player", null, 0, 0, 6, 1);
 		var cameras = car.AddComponent<Cameras>();
 		cameras.View = new GameObject[5];
-		for (int i = 0; i < 5; i++) cameras.View[i] = Make("view" + i, car.transform, 0, 1 + i * 0.25f, i == 0 ? 0 : 0.5f);
+		for (int i = 0; i < cameras.View.Length; i++) cameras.View[i] = Make("view" + i, car.transform, 0, 1 + i * 0.25f, i == 0 ? 0 : 0.5f);
 		cameras.car_body = Make("car_body", car.transform, 0, 0, 0);
 		cameras.car_salon = Make("car_salon", car.transform, 0, 0, 0, 0, false);
 		var damage = car.AddComponent<Damage_car>();

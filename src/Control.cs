@@ -58,7 +58,7 @@ public class Control : MonoBehaviour
 	car_body.SetActive(true);
 	car_salon.SetActive(false);
 	}
-	if(UI.button=="view"&&by_auto_btn.activeSelf){Show_view((view+1)%5);}
+	if(UI.button=="view"&&by_auto_btn.activeSelf){Show_view((view+1)%View.Length);}
 	}}
 	}
 
